@@ -33,6 +33,8 @@ namespace Foot_cmd
             start_get_img = false;
             m_thread_r = new Thread(new ThreadStart(ProcessImages));
             m_thread_r.Start();
+            m_keyThread = new Thread(new ThreadStart(ProcessKeyboard));
+            m_keyThread.Start();
         }
 
         public bool DirectoryExists(string path)
@@ -175,7 +177,7 @@ namespace Foot_cmd
                             break;
 
                         get_image_cnt[i]++;
-                        OpenCvSharp.Mat imageDepth = new OpenCvSharp.Mat(height, width, MatType.CV_16UC1, bufferGrid);
+                        OpenCvSharp.Mat imageDepth = OpenCvSharp.Mat.FromPixelData(height, width, MatType.CV_16UC1, bufferGrid);
                         if (IsImgValid(imageDepth))
                         {
                             IntPtr CamSN;
@@ -256,7 +258,7 @@ namespace Foot_cmd
                             if (bufferGridTop == IntPtr.Zero)
                                 continue;
 
-                            using (OpenCvSharp.Mat mDisp = new OpenCvSharp.Mat(m_height, m_width,
+                            using (OpenCvSharp.Mat mDisp = OpenCvSharp.Mat.FromPixelData(m_height, m_width,
                                 MatType.CV_16UC1, bufferGridTop))
                             {
                                 using (OpenCvSharp.Mat temp = new OpenCvSharp.Mat(mDisp.Rows, mDisp.Cols,
@@ -275,6 +277,7 @@ namespace Foot_cmd
                                         {
                                             windows_name += Marshal.PtrToStringAnsi(deviceSN, deviceSNLength);
                                         }
+                                        Cv2.ImShow(windows_name, jet);
                                         // Each camera waits up to 100 ms here, so one pass over
                                         // three cameras takes at least 300 ms. -1 is stored when
                                         // no key is pressed.

@@ -2,7 +2,6 @@ using Foot_cmd.Dto;
 using FootAPI.Dto;
 using Newtonsoft.Json.Linq;
 using OpenCvSharp;
-using OpenCvSharp.Extensions;
 using System;
 using System.Diagnostics;
 using System.Drawing;
@@ -10,6 +9,9 @@ using System.IO;
 using System.Runtime.InteropServices;
 using System.Windows.Forms;
 using NordevikSdk;
+using NordevikSdk.Common;
+using Newtonsoft.Json;
+using System.Linq;
 
 namespace Foot_cmd
 {
@@ -113,6 +115,18 @@ namespace Foot_cmd
                 }
             }
             Console.WriteLine("按回车键退出...");
+            // The preview and capture run on the devices found; reinitializing reopens each stream.
+            processor = new Image_Process(devcnt, () =>
+            {
+                bool allOpened = true;
+                for (int id = 0; id < devcnt; id++)
+                {
+                    VriApi.VriCloseStreamDepth(id);
+                    allOpened &= VriApi.VriOpenStreamDepth(id) == 1;
+                }
+                return allOpened;
+            });
+            processor.StartGettingImages();
         }
         void CloseDevice()
         {
@@ -183,18 +197,11 @@ namespace Foot_cmd
                 // splits into extra arguments.
                 p.StartInfo.Arguments = asc_path+@" "+ dir;
                 p.Start();
+                p.WaitForExit();
 
                 string jsonResultFile = dir + "/scan.json";
-                // Start does not wait, so scan.json is read only if it already exists at this
-                // point.
                 if (File.Exists(jsonResultFile))
                 {
-                    // While any footscan process is still running, this returns at once and the
-                    // result is not read.
-                    while (Process.GetProcessesByName("footscan").Length > 0)
-                    {
-                        return;
-                    }
                     string json = File.ReadAllText(jsonResultFile);
                     FootAllDto footAllDto = JsonHelper.Instance.Deserialize<FootAllDto>(json);
                     //按枚举定义KeysteoClassification
@@ -203,6 +210,7 @@ namespace Foot_cmd
                         if (footAllDto.status == (int)KeysteoClassification.OK)
                         {
                             var resultPath = AppDomain.CurrentDomain.SetupInformation.ApplicationBase + "FootSdkApi";
+                            HandOnResult(footAllDto, resultPath, dir);
                         }
                         else if (footAllDto.status == (int)KeysteoClassification.NoHaveFoot)
                         {
@@ -231,6 +239,50 @@ namespace Foot_cmd
             {
                 MessageBox.Show("测试调用exe ex:" + exc.Message + exc.StackTrace);
             }
+        }
+
+        /// <summary>
+        /// 生成报告并登记记录: the report from the template, info.json, one record per folder in
+        /// img/fileManage.json, and the report shown in Form2.
+        /// </summary>
+        private void HandOnResult(FootAllDto footAllDto, string resultPath, string dir)
+        {
+            string templatePath = resultPath + "/toe_report_template.pdf";
+            string pdfPath = dir + "/toe_report.pdf";
+            if (Form2.lanSet == "JAP")
+            {
+                SpirePdf.EditPdfJAP(ref footAllDto, templatePath, pdfPath, resultPath, dir, Form2.language);
+            }
+            else
+            {
+                SpirePdf.EditPdf(ref footAllDto, templatePath, pdfPath, resultPath, dir, Form2.language);
+            }
+            File.WriteAllText(dir + "/info.json", JsonConvert.SerializeObject(footAllDto));
+
+            Directory.CreateDirectory(CommonData.SamplePath);
+            string full_name = CommonData.SamplePath + CommonData.manageCfgFile;
+            ManageFile manageFile = File.Exists(full_name)
+                ? JsonHelper.Instance.Deserialize<ManageFile>(File.ReadAllText(full_name))
+                : new ManageFile();
+            ManageFileItem item = manageFile.data.FirstOrDefault(d => d.pathInfo == dir);
+            if (item == null)
+            {
+                item = new ManageFileItem();
+                item.scanningCode = manageFile.data.Count == 0 ? 1 : manageFile.data.Max(d => d.scanningCode) + 1;
+                manageFile.data.Add(item);
+            }
+            item.measuringTime = footAllDto.time;
+            item.name = footAllDto.user.name;
+            item.sex = footAllDto.user.sex.ToString();
+            item.dateOfBirth = CommonData.FromUnixTime(footAllDto.user.dateOfBirth * 1000).ToShortDateString();
+            item.shoeSize = footAllDto.user.shoeSize;
+            item.pdfInfo = "0";
+            item.modeInfo = "0";
+            item.pathInfo = dir;
+            File.WriteAllText(full_name, JsonConvert.SerializeObject(manageFile));
+
+            Form2.OutPath = dir;
+            Application.OpenForms.OfType<Form2>().FirstOrDefault()?.pdfViewer1.LoadFromFile(pdfPath);
         }
 
     }

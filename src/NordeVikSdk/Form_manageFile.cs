@@ -787,7 +787,7 @@ namespace NordeVikSdk
                                     manageFil.data[i].shoeSize = footAllDto.user.shoeSize;
                                     // The stored value is multiplied by 1000 before FromUnixTime,
                                     // e.g. 946684800 becomes 946684800000.
-                                    manageFil.data[i].dateOfBirth = Form2.FromUnixTime(footAllDto.user.dateOfBirth * 1000).ToShortDateString();
+                                    manageFil.data[i].dateOfBirth = CommonData.FromUnixTime(footAllDto.user.dateOfBirth * 1000).ToShortDateString();
                                     // Both statuses go back to "0" so the timer uploads the edited
                                     // record again.
                                     manageFil.data[i].pdfInfo = "0";

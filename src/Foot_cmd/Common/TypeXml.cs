@@ -1,4 +1,3 @@
-using Foot_cmd.Class;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using System.IO.Compression;

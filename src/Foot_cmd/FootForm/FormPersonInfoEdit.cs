@@ -46,7 +46,7 @@ namespace Foot_cmd.FootForm
                 textBox_userWeight.Text = footAllDto.user.weight;
                 textBox_userShoeSize.Text = footAllDto.user.shoeSize;
                 textBox_userEmail.Text = footAllDto.user.email;
-                dateTimePicker1.Value = Form2.FromUnixTime(footAllDto.user.dateOfBirth * 1000);
+                dateTimePicker1.Value = CommonData.FromUnixTime(footAllDto.user.dateOfBirth * 1000);
                 // Value is assigned first so a stored date later than today is checked against the
                 // default range rather than against today.
                 dateTimePicker1.MaxDate = DateTime.Today;
@@ -65,7 +65,7 @@ namespace Foot_cmd.FootForm
                     DateTime date = DateTime.Now;
                     long nowTick = date.Ticks;
 
-                    date = Form2.FromUnixTime(Form2.FromDateTime(dateTimePicker1.Value.Date));
+                    date = CommonData.FromUnixTime(CommonData.FromDateTime(dateTimePicker1.Value.Date));
 
                     // The picked day starts at midnight, so today passes and only a later day
                     // warns.
@@ -129,7 +129,7 @@ namespace Foot_cmd.FootForm
                 else
                 {
                     //生日是秒
-                    footAllDto.user.dateOfBirth = Form2.FromDateTime(dateTimePicker1.Value.Date) / 1000;
+                    footAllDto.user.dateOfBirth = CommonData.FromDateTime(dateTimePicker1.Value.Date) / 1000;
                 }
 
                 // At least one of phone and e-mail is required; phone is saved even when blank.
@@ -184,7 +184,7 @@ namespace Foot_cmd.FootForm
                 footAllDto.user.shoeSize = formSearchInt.ToString();
 
                 //年龄
-                footAllDto.age = new DateTime(DateTime.Now.Ticks - Form2.FromUnixTime(footAllDto.user.dateOfBirth * 1000).Ticks).Year;
+                footAllDto.age = new DateTime(DateTime.Now.Ticks - CommonData.FromUnixTime(footAllDto.user.dateOfBirth * 1000).Ticks).Year;
 
                 return true;
             }
