@@ -181,8 +181,8 @@ namespace Foot_cmd
                 MainForm.SetParent(formhWnd, panelhWnd);
                 this.Text = "";
                 string exePath = AppDomain.CurrentDomain.BaseDirectory + @"footscan_export\footscan.exe";
-                string asc_path = processor.save_path + @"\scan_cloud.asc";
-                string dir = processor.save_path + @"\output";
+                string asc_path = processor.save_path + "/scan_cloud.asc";
+                string dir = processor.save_path + "/output";
                 if (!File.Exists(asc_path))
                 {
                     MessageBox.Show("找不到文件：" + asc_path);
