@@ -11,4 +11,7 @@ SERVER=$!
 trap 'kill $SERVER 2>/dev/null' EXIT
 source stubs/mono-env.sh "http://127.0.0.1:$PORT"
 cd out
-if [ -n "$DISPLAY" ]; then mono Foot_cmd.exe; else xvfb-run -a mono Foot_cmd.exe; fi
+# Mono runs the program under a copy of itself named Foot_cmd, so that the process is named
+# Foot_cmd, as the single-instance check (ProcessSingleton) looks for it.
+[ -x Foot_cmd ] || cp /usr/bin/mono-sgen Foot_cmd
+if [ -n "$DISPLAY" ]; then ./Foot_cmd Foot_cmd.exe; else xvfb-run -a ./Foot_cmd Foot_cmd.exe; fi

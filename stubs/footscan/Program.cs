@@ -81,7 +81,10 @@ class Program
             using (Bitmap blank = new Bitmap(220, 180))
             {
                 using (Graphics g = Graphics.FromImage(blank))
-                    g.Clear(Color.White);
+                {
+                    g.Clear(Color.WhiteSmoke);
+                    g.DrawEllipse(Pens.SteelBlue, 70, 10, 80, 160);
+                }
                 blank.Save(Path.Combine(images, name), ImageFormat.Jpeg);
             }
         }

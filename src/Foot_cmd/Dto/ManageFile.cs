@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using Newtonsoft.Json;
 
 namespace Foot_cmd.Dto
 {
@@ -18,6 +19,11 @@ namespace Foot_cmd.Dto
     {
         public long scanningCode { get; set; }
         public string measuringTime { get; set; }
+        /// <summary>
+        /// Serialised as "Name": the grid looks its column up as "Name", and Mono's column lookup
+        /// is case-sensitive (reading the index is not).
+        /// </summary>
+        [JsonProperty("Name")]
         public string name { get; set; }
         public string sex { get; set; }
         public string dateOfBirth { get; set; }
