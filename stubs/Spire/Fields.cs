@@ -62,7 +62,7 @@ namespace Spire.Pdf.Fields
             doc.Internals.AddObject(dict);
             foreach (PdfDictionary widget in field.Widgets(dict))
             {
-                if (widget != dict)
+                if (widget.Reference == null)
                     doc.Internals.AddObject(widget);
                 PdfArray annots = field.Page.Page.Elements.GetArray("/Annots");
                 if (annots == null)

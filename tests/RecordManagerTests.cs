@@ -1,0 +1,180 @@
+using System;
+using System.Collections.Generic;
+using System.Collections.Specialized;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using Foot_cmd;
+using Foot_cmd.Dto;
+using FootSdkApi.Common;
+using Newtonsoft.Json;
+using Newtonsoft.Json.Linq;
+using NordeVikSdk;
+using Xunit;
+
+namespace Tests
+{
+    public class RecordManagerTests
+    {
+        /// <summary>The record manager, shown, with the row of dir selected as a click selects it.</summary>
+        private static Form_manageFile Select(string dir)
+        {
+            Form_manageFile manager = Form_manageFile.GetInstance(Form2.language);
+            manager.Show();
+            // The 60-second upload timer is driven by the tests themselves.
+            ((System.Timers.Timer)Support.Field(manager, "FileManageTimer")).Interval = int.MaxValue;
+            manager.DisplayFileInfo();
+            DataGridView grid = (DataGridView)Support.Field(manager, "dataGridView1");
+            DataGridViewRow row = grid.Rows.Cast<DataGridViewRow>().First(r => (string)r.Cells["pathInfo"].Value == dir);
+            grid.CurrentCell = row.Cells[0];
+            Support.Call(manager, "dataGridView1_CellClick", null, null);
+            return manager;
+        }
+
+        private static FootAllDto Info(string dir) => JsonConvert.DeserializeObject<FootAllDto>(File.ReadAllText(dir + "/info.json"));
+
+        [Fact]
+        public void UploadSendsReportImagesAndModelsAndMarksTheRecordDone()
+        {
+            Support.Start().Dispose();
+            using (CloudServer server = new CloudServer())
+            {
+                string dir = Support.MakeRecord("manager-upload");
+                byte[] before = File.ReadAllBytes(dir + "/toe_report.pdf");
+                Support.Call(Select(dir), "button_UploadFile_Click", null, null);
+                Assert.True(Support.WaitFor(() => Support.Record(dir).pdfInfo == "2" && Support.Record(dir).modeInfo == "2"));
+                FootAllDto info = Info(dir);
+                Assert.True(info.MesInfo.id > 1);
+                Assert.NotEmpty(info.path);
+                Assert.NotEqual(before, File.ReadAllBytes(dir + "/toe_report.pdf"));
+                string stored = Path.Combine(server.Data, info.MesInfo.id.ToString());
+                Assert.True(File.Exists(stored + "/toe_report.pdf"));
+                Assert.Contains(info.path, File.ReadAllText(stored + "/record.json"));
+                Assert.Equal(11, Directory.GetFiles(stored + "/files").Length);
+                Assert.Contains(info.MesInfo.archTesting, File.ReadAllText(stored + "/mesinfo.json"));
+            }
+        }
+
+        [Fact]
+        public void TimerUploadsAWaitingRecord()
+        {
+            Support.Start().Dispose();
+            using (CloudServer server = new CloudServer())
+            {
+                foreach (string dir in Directory.GetDirectories("img"))
+                    Directory.Delete(dir, true);
+                File.Delete("img/fileManage.json");
+                string waiting = Support.MakeRecord("manager-timer");
+                Form_manageFile manager = Select(waiting);
+                Support.Call(manager, "FileManageEvent", null, null);
+                Assert.True(Support.WaitFor(() => Support.Record(waiting).pdfInfo == "2" && Support.Record(waiting).modeInfo == "2"));
+            }
+        }
+
+        [Fact]
+        public void ACodeOneAnswerLeavesTheStatusWaiting()
+        {
+            Support.Start().Dispose();
+            using (CloudServer server = new CloudServer())
+            {
+                string dir = Support.MakeRecord("manager-refused");
+                FootAllDto info = Info(dir);
+                info.MesInfo.id = 99999;
+                File.WriteAllText(dir + "/info.json", JsonConvert.SerializeObject(info));
+                ManageFile index = JsonConvert.DeserializeObject<ManageFile>(File.ReadAllText("img/fileManage.json"));
+                index.data.First(d => d.pathInfo == dir).pdfInfo = "2";
+                File.WriteAllText("img/fileManage.json", JsonConvert.SerializeObject(index));
+                DateTime written = File.GetLastWriteTimeUtc("img/fileManage.json");
+                System.Threading.Thread.Sleep(1100);
+                Support.Call(Select(dir), "button_UploadFile_Click", null, null);
+                Assert.True(Support.WaitFor(() => File.GetLastWriteTimeUtc("img/fileManage.json") > written));
+                Assert.Equal("0", Support.Record(dir).modeInfo);
+                Assert.False(Directory.Exists(Path.Combine(server.Data, "99999")));
+            }
+        }
+
+        [Fact]
+        public void DeleteRemovesTheEntryAndTheScanFolder()
+        {
+            Support.Start().Dispose();
+            string dir = Support.MakeRecord("manager-delete");
+            Support.Call(Select(dir), "button_deleteFile_Click", null, null);
+            Assert.Null(Support.Record(dir));
+            Assert.False(Directory.Exists("img/manager-delete"));
+        }
+
+        [Fact]
+        public void EditRefusesABadFieldThenRewritesInfoIndexAndReport()
+        {
+            Support.Start().Dispose();
+            string dir = Support.MakeRecord("manager-edit");
+            ManageFile index = JsonConvert.DeserializeObject<ManageFile>(File.ReadAllText("img/fileManage.json"));
+            index.data.First(d => d.pathInfo == dir).pdfInfo = "2";
+            File.WriteAllText("img/fileManage.json", JsonConvert.SerializeObject(index));
+            Form_manageFile manager = Select(dir);
+            int step = 0;
+            List<string> boxes = Support.WithDialogs(() => Support.Call(manager, "batch_measure_edit_batch_object_Click", null, null), form =>
+            {
+                void Set(string name, string text) => form.Controls.Find(name, true)[0].Text = text;
+                Button confirm = (Button)form.Controls.Find("dialog_button_confirm", true)[0];
+                // Each step runs after the tick, since typing and confirming may open message boxes.
+                if (step == 0)
+                    form.BeginInvoke(new Action(() =>
+                    {
+                        Set("textBox_userName", "王五");
+                        Set("textBox_userWeight", "60");
+                        Set("textBox_userShoeSize", "42");
+                        Set("textBox_userHeight", "260");
+                        confirm.PerformClick();
+                    }));
+                else if (step == 1)
+                    form.BeginInvoke(new Action(() =>
+                    {
+                        Set("textBox_userHeight", "170");
+                        confirm.PerformClick();
+                    }));
+                step++;
+            });
+            Assert.Contains(Form2.language["check_height"], boxes);
+            FootAllDto info = Info(dir);
+            Assert.Equal("王五", info.user.name);
+            Assert.Equal("170", info.user.stature);
+            Assert.Equal("王五", Support.Record(dir).name);
+            Assert.Equal("0", Support.Record(dir).pdfInfo);
+            Assert.Contains("王五", Support.PdfText(dir + "/toe_report.pdf"));
+        }
+
+        [Fact]
+        public void HttpServiceCallsReachTheServer()
+        {
+            using (CloudServer server = new CloudServer())
+            {
+                JObject get = JObject.Parse(HttpService.GetRest("/api/device/list", new List<KeyValuePair<string, string>> { new KeyValuePair<string, string>("page", "2") }));
+                Assert.Equal("GET", (string)get["data"]["method"]);
+                Assert.Equal("2", (string)get["data"]["query"]["page"][0]);
+
+                JObject post = JObject.Parse(HttpService.PostRest("/api/device/login", "{\"user\":\"shop\"}"));
+                Assert.Equal("shop", (string)post["data"]["json"]["user"]);
+
+                OpResult put = HttpService.PutRest("/api/device/state", "{\"on\":true}");
+                Assert.Equal(OpResultCode.Success, put.Code);
+                Assert.Equal("PUT", (string)((JObject)put.Data)["method"]);
+
+                string file = Path.GetTempFileName();
+                File.WriteAllText(file, "12345");
+                JObject multipart = JObject.Parse(HttpService.HttpPostData("/api/device/log", file, new NameValueCollection { { "device", "A1" } }));
+                Assert.Equal("A1", (string)multipart["data"]["fields"]["device"]);
+                Assert.Equal(5, (int)multipart["data"]["files"][0]["size"]);
+            }
+        }
+
+        [Fact]
+        public void HttpServiceAnswersWithTheErrorWhenNothingListens()
+        {
+            Support.SetUrl("http://127.0.0.1:9");
+            Assert.Equal(OpResultCode.Error, HttpService.PutRest("/api/device/state", "{}").Code);
+            string answer = HttpService.HttpUploadFile("/api/device/data/save", JObject.Parse("{\"data\":{},\"file\":[]}"));
+            Assert.False(answer.StartsWith("{"));
+        }
+    }
+}
