@@ -142,7 +142,6 @@ namespace NordeVikSdk
             this.batch_measure_edit_batch_object.TabIndex = 10;
             this.batch_measure_edit_batch_object.Text = "编辑";
             this.batch_measure_edit_batch_object.UseVisualStyleBackColor = true;
-            this.batch_measure_edit_batch_object.Visible = false;
             this.batch_measure_edit_batch_object.Click += new System.EventHandler(this.batch_measure_edit_batch_object_Click);
             // 
             // Form_manageFile
