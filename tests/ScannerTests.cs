@@ -7,12 +7,12 @@ namespace Tests
 {
     public class ScannerTests
     {
-        /// <summary>The scanner window with its devices opened as its Load does.</summary>
+        /// <summary>The scanner window, shown: its Load opens the devices and starts the preview.</summary>
         private static MainForm OpenScanner(out object processor)
         {
             Support.Start().Dispose();
             MainForm form = new MainForm();
-            Support.Call(form, "openDevice");
+            form.Show();
             processor = Support.Field(form, "processor");
             Assert.NotNull(processor);
             return form;
@@ -34,8 +34,11 @@ namespace Tests
                 }
                 finally
                 {
-                    Support.Call(form, "CloseDevice");
+                    form.Close();
                 }
+                // Closing the window closed the depth streams.
+                object[] frame = { 0, 0, 0, 0, System.IntPtr.Zero };
+                Assert.False((bool)typeof(MainForm).Assembly.GetType("Foot_cmd.VriApi").GetMethod("VriGetDepth").Invoke(null, frame));
             }
         }
 
@@ -56,7 +59,7 @@ namespace Tests
                 {
                     if (File.Exists(model + ".away"))
                         File.Move(model + ".away", model);
-                    Support.Call(form, "CloseDevice");
+                    form.Close();
                 }
             }
         }
@@ -79,7 +82,7 @@ namespace Tests
                 }
                 finally
                 {
-                    Support.Call(form, "CloseDevice");
+                    form.Close();
                 }
             }
             return scan + "/output";
