@@ -116,18 +116,17 @@ namespace Spire.Pdf.Graphics
 
     public class PdfImage
     {
-        internal readonly string Path;
+        internal readonly XImage Image;
 
-        private PdfImage(string path)
+        private PdfImage(XImage image)
         {
-            Path = path;
+            Image = image;
         }
 
-        /// <summary>Checks the file at once: a missing or unreadable image throws here.</summary>
+        /// <summary>Reads the file at once: a missing or unreadable image throws here.</summary>
         public static PdfImage FromFile(string path)
         {
-            using (XImage.FromFile(path)) { }
-            return new PdfImage(path);
+            return new PdfImage(XImage.FromFile(path));
         }
     }
 
@@ -168,13 +167,13 @@ namespace Spire.Pdf.Graphics
 
         public void DrawImage(PdfImage image, float x, float y, float width, float height)
         {
-            Operations.Add(gfx => { using (XImage img = XImage.FromFile(image.Path)) gfx.DrawImage(img, x, y, width, height); });
+            Operations.Add(gfx => gfx.DrawImage(image.Image, x, y, width, height));
         }
 
         /// <summary>Draws the image at its own size in points.</summary>
         public void DrawImage(PdfImage image, float x, float y)
         {
-            Operations.Add(gfx => { using (XImage img = XImage.FromFile(image.Path)) gfx.DrawImage(img, x, y, img.PointWidth, img.PointHeight); });
+            Operations.Add(gfx => gfx.DrawImage(image.Image, x, y, image.Image.PointWidth, image.Image.PointHeight));
         }
 
         public void DrawString(string s, PdfTrueTypeFont font, PdfSolidBrush brush, PointF point)
