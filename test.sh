@@ -1,15 +1,17 @@
 #!/usr/bin/env bash
 # Builds the program, the stand-ins and the tests into out/, then runs the tests under Mono and
-# Xvfb; the last line is "N passed, N failed".
+# Xvfb on a copy of it in test-out/; the last line is "N passed, N failed".
 set -e
 cd "$(dirname "$0")"
 dotnet build tests/tests.csproj
 [ -x out/Foot_cmd ] || cp /usr/bin/mono-sgen out/Foot_cmd
 source stubs/mono-env.sh
-# The runner sits beside the program and runs the tests in its own domain, whose base folder is
-# then the program's folder (the code reads its files from there).
-cp ~/.nuget/packages/xunit.runner.console/2.9.3/tools/net48/xunit.* out/
-cd out
+# The tests run on their own copy of the program's folder, without the user's records, so that
+# what they write stays out of out/. The runner sits beside the program and runs the tests in its
+# own domain, whose base folder is then the program's folder (the code reads its files from there).
+rm -rf test-out && mkdir test-out && tar -C out --exclude=./img -cf - . | tar -C test-out -xf -
+cp ~/.nuget/packages/xunit.runner.console/2.9.3/tools/net48/xunit.* test-out/
+cd test-out
 set +e
 xvfb-run -a mono xunit.console.exe tests.dll -noappdomain -parallel none 2>&1 | tee /tmp/foot_cmd_tests.log
 status=${PIPESTATUS[0]}

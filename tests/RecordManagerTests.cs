@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Collections.Specialized;
+using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
@@ -101,6 +102,22 @@ namespace Tests
             Support.Call(Select(dir), "button_deleteFile_Click", null, null);
             Assert.Null(Support.Record(dir));
             Assert.False(Directory.Exists("img/manager-delete"));
+        }
+
+        [Fact]
+        public void PdfButtonOpensTheReportInAViewerOrSaysItIsMissing()
+        {
+            Support.Start().Dispose();
+            string dir = Support.MakeRecord("manager-pdf");
+            Form_manageFile manager = Select(dir);
+            Assert.Empty(Support.WithDialogs(() => Support.Call(manager, "button_OpenPdfFile_Click", null, null)));
+            Process viewer = null;
+            Assert.True(Support.WaitFor(() => (viewer = Process.GetProcesses().FirstOrDefault(p => p.ProcessName.StartsWith("mupdf")
+                && File.ReadAllText("/proc/" + p.Id + "/cmdline").Contains(dir + "/toe_report.pdf"))) != null, 15));
+            viewer.Kill();
+            File.Delete(dir + "/toe_report.pdf");
+            List<string> boxes = Support.WithDialogs(() => Support.Call(manager, "button_OpenPdfFile_Click", null, null));
+            Assert.StartsWith(Form2.language["str610"], Assert.Single(boxes));
         }
 
         [Fact]

@@ -9,7 +9,7 @@ namespace Tests
 {
     public class ReportTests
     {
-        private static readonly string Template = Support.Dir + "FootSdkApi/toe_report_template.pdf";
+        private static string Template => Support.Dir + "FootSdkApi/toe_report_template_" + Form2.lanSet + ".pdf";
         private static readonly string Resources = Support.Dir + "FootSdkApi";
 
         /// <summary>A measure folder with footscan's images, and a customer with set type codes.</summary>
@@ -44,7 +44,8 @@ namespace Tests
         public void ChineseReportHoldsTheCustomerTheLengthAndTheTextsOfTheTypeCodes()
         {
             string text = Report("CN", "张三");
-            Assert.Contains("张三", text);
+            // The template's label and the value stand on one line.
+            Assert.Matches("姓名 +张三", text);
             Assert.Contains("男", text);
             Assert.Contains("245.4", text);
             Assert.Contains("中度", text);
@@ -68,7 +69,7 @@ namespace Tests
         {
             string text = Report("JAP", "山田", true);
             Assert.Contains("山田", text);
-            Assert.Contains("男性", text);
+            Assert.Matches("性別 +男性", text);
             Assert.Contains("245.4", text);
             Assert.Contains("外反母趾", text);
         }

@@ -82,11 +82,15 @@ namespace Tests
             return boxes;
         }
 
-        /// <summary>Pumps window messages until done holds, at most seconds long.</summary>
+        /// <summary>
+        /// Pumps window messages until done holds, at most seconds long. A check that throws (a file
+        /// read while the program writes it, a process that ends while it is looked at) does not
+        /// hold yet.
+        /// </summary>
         public static bool WaitFor(Func<bool> done, int seconds = 30)
         {
             Stopwatch watch = Stopwatch.StartNew();
-            while (!done())
+            while (!Holds(done))
             {
                 if (watch.Elapsed.TotalSeconds > seconds)
                     return false;
@@ -94,6 +98,12 @@ namespace Tests
                 Thread.Sleep(50);
             }
             return true;
+        }
+
+        private static bool Holds(Func<bool> done)
+        {
+            try { return done(); }
+            catch (Exception) { return false; }
         }
 
         public static string Run(string file, string arguments)

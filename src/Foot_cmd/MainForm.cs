@@ -247,7 +247,7 @@ namespace Foot_cmd
         /// </summary>
         private void HandOnResult(FootAllDto footAllDto, string resultPath, string dir)
         {
-            string templatePath = resultPath + "/toe_report_template.pdf";
+            string templatePath = resultPath + "/toe_report_template_" + Form2.lanSet + ".pdf";
             string pdfPath = dir + "/toe_report.pdf";
             if (Form2.lanSet == "JAP")
             {

@@ -657,8 +657,16 @@ namespace NordeVikSdk
                 pr.StartInfo.FileName = currentSelectedPathString + "/toe_report.pdf";
                 // 使用Shell打开文件
                 pr.StartInfo.UseShellExecute = true;
-                // The shell opens the file with the default PDF application. A missing file raises
-                // an error that is shown below.
+                // The shell opens the file with the default PDF application. Mono's shell open
+                // never reaches xdg-open, so on Unix the report is handed to it. A missing file
+                // raises an error that is shown below.
+                if (Environment.OSVersion.Platform == PlatformID.Unix)
+                {
+                    if (!File.Exists(pr.StartInfo.FileName)) throw new Win32Exception(2);
+                    pr.StartInfo.Arguments = "\"" + pr.StartInfo.FileName + "\"";
+                    pr.StartInfo.FileName = "xdg-open";
+                    pr.StartInfo.UseShellExecute = false;
+                }
                 pr.Start(); //  启动
             }
             catch (Exception ex) { MessageBox.Show(language["str610"] + currentSelectedID.ToString() + " : " + ex.Message); }
