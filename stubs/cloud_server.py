@@ -24,17 +24,17 @@ LOCK = threading.Lock()
 
 
 def parse_multipart(body, content_type):
-    """Returns (fields, files): files as a list of (field name, file name, bytes)."""
+    """Returns (fields, files): files as a list of (field name, file name, bytes). Each delimiter is
+    CRLF, "--" and the boundary (the first one may open the body without the CRLF)."""
     fields, files = {}, []
     match = re.search(r"boundary=([^;\s]+)", content_type or "")
     if not match:
         return fields, files
-    delimiter = b"--" + match.group(1).strip('"').encode()
-    for part in body.split(delimiter)[1:]:
+    delimiter = b"\r\n--" + match.group(1).strip('"').encode()
+    for part in (b"\r\n" + body).split(delimiter)[1:]:
         if part.startswith(b"--"):
             break
         part = part[2:] if part.startswith(b"\r\n") else part
-        part = part[:-2] if part.endswith(b"\r\n") else part
         head, _, content = part.partition(b"\r\n\r\n")
         head = head.decode("utf-8", "replace")
         name = re.search(r'\bname="([^"]*)"', head)
@@ -93,7 +93,7 @@ class Handler(BaseHTTPRequestHandler):
                             "fields": fields, "files": [{"name": n, "filename": f, "size": len(c)} for n, f, c in files],
                             "length": len(body)}
                 try:
-                    received["json"] = json.loads(body.decode("utf-8")) if body and not files and not fields else None
+                    received["json"] = json.loads(body.decode("utf-8")) if body and "json" in content_type else None
                 except ValueError:
                     received["json"] = None
                 self.answer({"code": 0, "msg": "ok", "data": received})

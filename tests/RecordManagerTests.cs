@@ -73,6 +73,17 @@ namespace Tests
         }
 
         [Fact]
+        public void AnUnreachableServerIsReported()
+        {
+            Support.Start().Dispose();
+            string dir = Support.MakeRecord("manager-unreachable");
+            Support.SetUrl("http://127.0.0.1:9");
+            Form_manageFile manager = Select(dir);
+            List<string> boxes = Support.WithDialogs(() => Support.Call(manager, "button_UploadFile_Click", null, null), until: b => b.Count > 0);
+            Assert.StartsWith(Form2.language["str609"] + dir, Assert.Single(boxes));
+        }
+
+        [Fact]
         public void ACodeOneAnswerLeavesTheStatusWaiting()
         {
             Support.Start().Dispose();
@@ -87,10 +98,12 @@ namespace Tests
                 File.WriteAllText("img/fileManage.json", JsonConvert.SerializeObject(index));
                 DateTime written = File.GetLastWriteTimeUtc("img/fileManage.json");
                 System.Threading.Thread.Sleep(1100);
-                Support.Call(Select(dir), "button_UploadFile_Click", null, null);
+                Form_manageFile manager = Select(dir);
+                Support.Call(manager, "button_UploadFile_Click", null, null);
                 Assert.True(Support.WaitFor(() => File.GetLastWriteTimeUtc("img/fileManage.json") > written));
                 Assert.Equal("0", Support.Record(dir).modeInfo);
                 Assert.False(Directory.Exists(Path.Combine(server.Data, "99999")));
+                Assert.EndsWith("unknown id 99999", ((Label)Support.Field(manager, "str608")).Text);
             }
         }
 
@@ -142,6 +155,7 @@ namespace Tests
                         Set("textBox_userWeight", "60");
                         Set("textBox_userShoeSize", "42");
                         Set("textBox_userHeight", "260");
+                        ((DateTimePicker)form.Controls.Find("dateTimePicker1", true)[0]).Value = DateTime.Today.AddYears(-30).AddDays(-10);
                         confirm.PerformClick();
                     }));
                 else if (step == 1)
@@ -156,9 +170,16 @@ namespace Tests
             FootAllDto info = Info(dir);
             Assert.Equal("王五", info.user.name);
             Assert.Equal("170", info.user.stature);
+            Assert.Equal(30, info.age);
             Assert.Equal("王五", Support.Record(dir).name);
             Assert.Equal("0", Support.Record(dir).pdfInfo);
             Assert.Contains("王五", Support.PdfText(dir + "/toe_report.pdf"));
+
+            // A report that can't be rewritten is said to have failed.
+            File.WriteAllText(dir + "/toe_report.pdf", "not a pdf");
+            boxes = Support.WithDialogs(() => Support.Call(manager, "batch_measure_edit_batch_object_Click", null, null), form =>
+                form.BeginInvoke(new Action(() => ((Button)form.Controls.Find("dialog_button_confirm", true)[0]).PerformClick())));
+            Assert.StartsWith(Form2.language["batch_measure_edit_batch_object"], Assert.Single(boxes));
         }
 
         [Fact]
@@ -182,6 +203,24 @@ namespace Tests
                 JObject multipart = JObject.Parse(HttpService.HttpPostData("/api/device/log", file, new NameValueCollection { { "device", "A1" } }));
                 Assert.Equal("A1", (string)multipart["data"]["fields"]["device"]);
                 Assert.Equal(5, (int)multipart["data"]["files"][0]["size"]);
+                multipart = JObject.Parse(HttpService.HttpPostData("/api/device/log", file, new NameValueCollection()));
+                Assert.Equal(5, (int)multipart["data"]["files"][0]["size"]);
+
+                JObject batch = JObject.Parse(HttpService.BatchPostRest("/api/device/login", "{\"user\":\"shop\"}"));
+                Assert.Equal("shop", (string)batch["data"]["json"]["user"]);
+
+                // Files larger than the 6 MB read buffer arrive whole, with the fields beside them.
+                string large = Path.GetTempFileName();
+                File.WriteAllBytes(large, new byte[7 << 20]);
+                JObject array = JObject.Parse(HttpService.HttpUploadFile("/api/device/log", new[] { large }, new Dictionary<string, string> { { "device", "A1" } }, System.Text.Encoding.UTF8));
+                Assert.Equal("A1", (string)array["data"]["fields"]["device"]);
+                Assert.Equal(7 << 20, (int)array["data"]["files"][0]["size"]);
+                JObject listed = JObject.Parse(HttpService.HttpUploadFile("/api/device/log", new JObject { ["data"] = new JObject(), ["file"] = new JArray(new JObject { ["name"] = "file3d", ["filename"] = "big.stl", ["path"] = large }) }));
+                Assert.Equal(7 << 20, (int)listed["data"]["files"][0]["size"]);
+                JObject files = JObject.Parse(HttpService.uploadFiles("/api/device/log", new[] { file, large }));
+                Assert.Equal(new[] { 5, 7 << 20 }, files["data"]["files"].Select(f => (int)f["size"]));
+                // No file is left open once the upload returns.
+                Assert.DoesNotContain(large, Support.Run("ls", "-l /proc/" + Process.GetCurrentProcess().Id + "/fd"));
             }
         }
 

@@ -72,6 +72,8 @@ namespace Tests
             Assert.Matches("性別 +男性", text);
             Assert.Contains("245.4", text);
             Assert.Contains("外反母趾", text);
+            // The arch panel gives the right foot first, each foot's type under its own index.
+            Assert.Matches(@"正常 +ハイアーチ\(\n", text);
         }
 
         [Fact]

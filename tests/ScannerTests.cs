@@ -28,6 +28,7 @@ namespace Tests
                     Assert.Equal(0, Support.Call(processor, "SaveImg", 2));
                     string folder = (string)Support.Field(processor, "save_path");
                     Assert.Equal(3, Directory.GetFiles(folder, "*_depth.png").Length);
+                    Assert.Equal(new[] { 1, 1, 1 }, ((int[])Support.Field(processor, "get_image_cnt")).Take(3));
                     string[] first = File.ReadLines(folder + "/scan_cloud.asc").First().Split(' ');
                     Assert.Equal(3, first.Length);
                     Assert.True(File.ReadLines(folder + "/scan_cloud.asc").Count() > 10000);
@@ -91,7 +92,8 @@ namespace Tests
         [OpenCvFact]
         public void ModellingAnOkScanHandsOnReportInfoAndOneRecord()
         {
-            string dir = Model("scanner-ok", 4, 2);
+            // A folder name with a space reaches footscan as one argument.
+            string dir = Model("scanner ok", 4, 2);
             Assert.True(File.Exists(dir + "/toe_report.pdf"));
             Assert.Contains("\"status\":0", File.ReadAllText(dir + "/info.json"));
             Assert.Equal(dir, Form2.OutPath);

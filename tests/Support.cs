@@ -57,9 +57,9 @@ namespace Tests
 
         /// <summary>
         /// Runs action while a timer answers the dialogs it opens: message boxes are counted and
-        /// closed, every other modal form is handed to onForm.
+        /// closed, every other modal form is handed to onForm. With until, it goes on until until holds.
         /// </summary>
-        public static List<string> WithDialogs(Action action, Action<Form> onForm = null)
+        public static List<string> WithDialogs(Action action, Action<Form> onForm = null, Func<List<string>, bool> until = null)
         {
             List<string> boxes = new List<string>();
             using (System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer { Interval = 150 })
@@ -78,6 +78,8 @@ namespace Tests
                 };
                 timer.Start();
                 action();
+                if (until != null)
+                    WaitFor(() => until(boxes));
             }
             return boxes;
         }

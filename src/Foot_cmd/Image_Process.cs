@@ -23,6 +23,8 @@ namespace Foot_cmd
         public string save_path = "";
         private int currentKey = -1;
         private Func<bool> _reinitializeCallback;
+        // Held while a camera's frame is read, by the preview loop and by SaveImg alike.
+        private readonly object camLock = new object();
 
         public Image_Process(int deviceCount, Func<bool> reinitializeCallback)
         {
@@ -153,6 +155,8 @@ namespace Foot_cmd
                     VriApi.VriSetBRIGHTNESS(i, 0);
                 }
 
+                // The preview loop finishes the frame it is reading before the capture starts.
+                lock (camLock)
                 for (int i = 0; i < device_cnt; i++)
                 {
                     // 设置相机亮度
@@ -161,7 +165,7 @@ namespace Foot_cmd
                     // change.
                     Thread.Sleep(10);
                     VriApi.VriClearBuf(i);
-                    Array.Clear(get_image_cnt, 0, get_image_cnt.Length);
+                    get_image_cnt[i] = 0;
 
                     // 尝试获取图像直到成功或超出最大尝试次数
                     int width, height, allBits;
@@ -191,8 +195,12 @@ namespace Foot_cmd
                             int[] compressionParams = new int[2];
                             Cv2.ImWrite(savePath, imageDepth, compressionParams);
                             VriApi.VriFreeImage(bufferGrid);
+                            imageDepth.Dispose();
                             break;
                         }
+                        // A frame that fails the check is released before the next try.
+                        imageDepth.Dispose();
+                        VriApi.VriFreeImage(bufferGrid);
                     }
 
                     // 关闭相机亮度
@@ -235,6 +243,12 @@ namespace Foot_cmd
             }
             catch (Exception ex)
             {
+                // The cameras are lit again and the preview resumes, as after a capture that ends.
+                for (int i = 0; i < device_cnt; i++)
+                {
+                    VriApi.VriSetBRIGHTNESS(i, 3);
+                }
+                start_get_img = true;
                 MessageBox.Show("SaveImg error: " + ex.ToString());
             }
             return result;
@@ -253,6 +267,7 @@ namespace Foot_cmd
                     {
                         int m_width, m_height, allBits;
                         IntPtr bufferGridTop;
+                        lock (camLock)
                         if (VriApi.VriGetDepth(i, out m_width, out m_height, out allBits, out bufferGridTop))
                         {
                             if (bufferGridTop == IntPtr.Zero)

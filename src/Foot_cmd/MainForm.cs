@@ -42,7 +42,7 @@ namespace Foot_cmd
         private void MainForm_Load(object sender, EventArgs e)
         {
             openDevice();
-            VideoCapture videoCapture = new VideoCapture();
+            VideoCapture videoCapture = new VideoCapture(0);
             // For example, at 30 fps this gives 1000 / 30 = 33.33, rounded to 33 ms per frame.
             double milliseconds = Math.Round(1000 / videoCapture.Fps);
             Mat mat = new Mat();
@@ -74,7 +74,8 @@ namespace Foot_cmd
                         Cv2.Resize(mat, mat, size); //大小调整
                         window.ShowImage(mat);
                     }
-                    if (Cv2.WaitKey(10) != 0xFF)
+                    // WaitKey gives -1 while no key is pressed; any key ends the preview.
+                    if (Cv2.WaitKey(10) != -1)
                     {
                         videoCapture.Release();
                         Cv2.DestroyAllWindows();
@@ -174,11 +175,7 @@ namespace Foot_cmd
         {
             try
             {
-                // 嵌到panel中
-                IntPtr formhWnd = MainForm.FindWindow(null, "Merge_Mesh_Cloud");
                 IntPtr panelhWnd = panel1.Handle;
-                // Embeds the top-level window titled "Merge_Mesh_Cloud" into panel1.
-                MainForm.SetParent(formhWnd, panelhWnd);
                 this.Text = "";
                 string exePath = AppDomain.CurrentDomain.BaseDirectory + @"footscan_export\footscan.exe";
                 string asc_path = processor.save_path + "/scan_cloud.asc";
@@ -193,10 +190,18 @@ namespace Foot_cmd
                 // The working directory is the application folder, not the footscan_export folder.
                 p.StartInfo.WorkingDirectory = AppDomain.CurrentDomain.BaseDirectory;
                 p.StartInfo.FileName = exePath;
-                // The two paths are joined by one space without quotes, so a save_path with spaces
-                // splits into extra arguments.
-                p.StartInfo.Arguments = asc_path+@" "+ dir;
+                // Each path is quoted, so a save_path with spaces stays one argument.
+                p.StartInfo.Arguments = "\"" + asc_path + "\" \"" + dir + "\"";
                 p.Start();
+                // 嵌到panel中
+                // Embeds the tool's top-level window titled "Merge_Mesh_Cloud" into panel1, once
+                // it has appeared; the tool may also end before showing one.
+                IntPtr formhWnd = IntPtr.Zero;
+                while (formhWnd == IntPtr.Zero && !p.WaitForExit(100))
+                {
+                    formhWnd = MainForm.FindWindow(null, "Merge_Mesh_Cloud");
+                }
+                MainForm.SetParent(formhWnd, panelhWnd);
                 p.WaitForExit();
 
                 string jsonResultFile = dir + "/scan.json";

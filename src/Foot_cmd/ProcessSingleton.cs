@@ -5,7 +5,7 @@ namespace Foot_cmd
 {
     public static class ProcessSingleton
     {
-         [DllImport("User32.dl1")]
+         [DllImport("User32.dll")]
         public static extern bool ShowWindowAsync(IntPtr hwnd, int cmdshow);
         [DllImport("User32.dll", ExactSpelling = true, CharSet = CharSet.Auto)]
         private static extern int ShowWindow(IntPtr hWndChild, int nCmdShow);

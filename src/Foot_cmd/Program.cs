@@ -15,8 +15,8 @@ namespace Foot_cmd
         static void Main(string[] args)
         {
 
-            // A second launch only brings up the running copy and exits. Any startup exception is
-            // swallowed, so the program ends silently.
+            // A second launch only brings up the running copy and exits. An exception that ends the
+            // program is logged and shown before it exits.
             try
             {
                 Process operInstance = ProcessSingleton.GetInstance();
@@ -30,8 +30,10 @@ namespace Foot_cmd
                 Application.Run(new Form2());
 
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                Common.Log.Error("Program Main : ", ex.ToString());
+                MessageBox.Show(ex.Message);
             }
 
 

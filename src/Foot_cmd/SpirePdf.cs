@@ -83,8 +83,9 @@ namespace Foot_cmd
                 pdf.SaveToFile(PdfPath, FileFormat.PDF);
                 pdf.Close();
             }
-            catch (Exception)
+            catch (Exception exc)
             {
+                Log.Error("UpdatePdfQrcode : Exception ", exc.ToString());
             }
         }
 
@@ -187,8 +188,11 @@ namespace Foot_cmd
                 pdf.SaveToFile(PdfPath, FileFormat.PDF);
                 pdf.Close();
             }
-            catch (Exception)
+            catch (Exception exc)
             {
+                // Logged and passed on, so the caller knows the report was not changed.
+                Log.Error("UpdatePdfPersonInfo : Exception ", exc.ToString());
+                throw;
             }
         }
 
@@ -203,6 +207,7 @@ namespace Foot_cmd
         /// <param name="lan"></param>
         public static void EditPdf(ref FootAllDto json, string readPdfPath, string savePdfPath, string readResoursePath, string readMeasurePath, Dictionary<String, String> lan)
         {
+            PdfDocument pdf = null;
             try
             {
                 if (json == null)
@@ -233,7 +238,7 @@ namespace Foot_cmd
                 }
 
 
-                PdfDocument pdf = new PdfDocument();
+                pdf = new PdfDocument();
                 pdf.LoadFromFile(readPdfPath);
                 PdfFormWidget pdfForm = (PdfFormWidget)pdf.Form;
                 PdfPageBase page1 = pdf.Pages[0];
@@ -667,6 +672,7 @@ namespace Foot_cmd
             {
                 Log.Error("EditPdf : Exception ", " PDF生成异常信息 : " + exc.ToString());
                 Console.WriteLine(exc.ToString());
+                pdf?.Close();
             }
         }
         /// <summary>
@@ -680,6 +686,7 @@ namespace Foot_cmd
         /// <param name="lan"></param>
         public static void EditPdfJAP(ref FootAllDto json, string readPdfPath, string savePdfPath, string readResoursePath, string readMeasurePath, Dictionary<String, String> lan)
         {
+            PdfDocument pdf = null;
             try
             {
                 if (json == null)
@@ -710,7 +717,7 @@ namespace Foot_cmd
                 }
 
 
-                PdfDocument pdf = new PdfDocument();
+                pdf = new PdfDocument();
                 pdf.LoadFromFile(readPdfPath);
                 PdfFormWidget pdfForm = (PdfFormWidget)pdf.Form;
                 PdfPageBase page1 = pdf.Pages[0];
@@ -938,12 +945,12 @@ namespace Foot_cmd
                 LRInfo archInfo = new LRInfo();
 
                 archInfo.left_val = json.measurement.right.arch_index;
-                archInfo.left_color = GetArchSet((int)json.measurement.right.arch_type, lan, out archInfo.right_str);
+                archInfo.left_color = GetArchSet((int)json.measurement.right.arch_type, lan, out archInfo.left_str);
 
-                Console.WriteLine("archInfo.right_str :" + archInfo.right_str);
-                archInfo.right_val = json.measurement.left.arch_index;
-                archInfo.right_color = GetArchSet((int)json.measurement.left.arch_type, lan, out archInfo.left_str);
                 Console.WriteLine("archInfo.left_str :" + archInfo.left_str);
+                archInfo.right_val = json.measurement.left.arch_index;
+                archInfo.right_color = GetArchSet((int)json.measurement.left.arch_type, lan, out archInfo.right_str);
+                Console.WriteLine("archInfo.right_str :" + archInfo.right_str);
 
                 archInfo.desc = "";
                 // Arch types 1 and 3 share one set of texts, and 2 and 4 share another.
@@ -1064,6 +1071,7 @@ namespace Foot_cmd
             {
                 Log.Error("EditPdf : Exception ", " PDF生成异常信息 : " + exc.ToString());
                 Console.WriteLine(exc.ToString());
+                pdf?.Close();
             }
         }
 
@@ -1305,6 +1313,7 @@ namespace Foot_cmd
             }
             catch (Exception exc)
             {
+                Log.Error("DrawPicture : Exception ", filePath + " : " + exc.Message);
             }
         }
 

@@ -187,7 +187,7 @@ namespace NordeVikSdk
             {
                 // Elapsed of System.Timers.Timer is raised on a thread-pool thread, so the grid is
                 // read on the UI thread through Invoke.
-                this.Invoke(new Action(async () =>
+                this.Invoke(new Action(() =>
                 {
                     // Label texts are reset from the dictionary every tick. This drops the file
                     // count from str612 and any upload message in str608 until they are set again.
@@ -328,7 +328,7 @@ namespace NordeVikSdk
 
                 }
             }
-            catch (Exception e) { }
+            catch (Exception e) { Foot_cmd.Common.Log.Error("Form-manageFile DisplayFileInfo :", e.ToString()); }
 
         }
         public void UpdataFileInfo()
@@ -459,6 +459,7 @@ namespace NordeVikSdk
             if (currentSelectedID < 1) { MessageBox.Show(language["str607"]); return; }
             // 上传上传前关闭定时器
             FileManageTimer.Stop();
+            Task upload = null;
             //  如果存在2个url上传失败，这个按钮不响应
             try
             {
@@ -472,7 +473,7 @@ namespace NordeVikSdk
                 {
                     MessageBox.Show(language["str266"] + " : " +currentSelectedPathString); return;
                 }
-                Task.Run(() =>
+                upload = Task.Run(() =>
                 {
                     bool IsPdfSuccess = false;  // PDF 是否
                     bool IsModeSuccess = false; // Mode 是否
@@ -530,12 +531,11 @@ namespace NordeVikSdk
                                 }
                                 else if (jsonPdfresult["code"].ToString() == "1")
                                 {
-                                    this.str608.Text = language["str608"] + currentSelectedPathString + " -- " + jsonPdfresult["msg"].ToString();
                                     this.Invoke(new Action(() =>
                                     {
+                                        this.str608.Text = language["str608"] + currentSelectedPathString + " -- " + jsonPdfresult["msg"].ToString();
                                         dataGridView1.CurrentRow.DefaultCellStyle.BackColor = Color.Red;
                                     }));
-                                    dataGridView1.CurrentRow.DefaultCellStyle.BackColor = Color.Red;
                                     IsPdfSuccess = false; // 上传失败关闭按钮事件
                                 }
                             }
@@ -588,9 +588,9 @@ namespace NordeVikSdk
                                     else if (jsonModeupload["code"].ToString() == "1")
                                     {
                                         // 该文件夹上传失败，联系网关请求帮助
-                                        this.str608.Text = language["str608"] + currentSelectedPathString + " -- " + jsonModeupload["msg"].ToString();
                                         this.Invoke(new Action(() =>
                                         {
+                                            this.str608.Text = language["str608"] + currentSelectedPathString + " -- " + jsonModeupload["msg"].ToString();
                                             dataGridView1.CurrentRow.DefaultCellStyle.BackColor = Color.Red;
                                         }));
                                         IsModeSuccess = false; // 上传失败关闭按钮事件
@@ -636,14 +636,23 @@ namespace NordeVikSdk
                         // earlier.
                         File.WriteAllText(full_name, jsonString_after);
                     }
+                }).ContinueWith(t =>
+                {
+                    // The timer starts again once the upload has ended, so a tick never starts a
+                    // second upload of the same row; a failed upload is logged and shown.
+                    FileManageTimer.Start();
+                    if (t.IsFaulted)
+                    {
+                        Foot_cmd.Common.Log.Error("Form-manageFile button_UploadFile_Click :", t.Exception.ToString());
+                        this.BeginInvoke(new Action(() => MessageBox.Show(language["str609"] + currentSelectedPathString + " : " + t.Exception.InnerException.Message)));
+                    }
                 });
             }
             catch (Exception ex) { MessageBox.Show(language["str609"] + currentSelectedID.ToString() + " : " + ex.Message); }
             finally
             {
-                // Task.Run returns as soon as the work is queued, so the timer is restarted right
-                // away, not when the upload ends.
-                FileManageTimer.Start();
+                // Without an upload under way, the timer starts again at once.
+                if (upload == null) FileManageTimer.Start();
             }
 
         }
@@ -818,7 +827,7 @@ namespace NordeVikSdk
                     }
                 }
             }
-            catch (Exception ex) { }
+            catch (Exception ex) { MessageBox.Show(language["batch_measure_edit_batch_object"] + currentSelectedID.ToString() + " : " + ex.Message); }
             FileManageTimer.Start();
         }
     }

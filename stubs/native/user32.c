@@ -4,4 +4,5 @@
 void *FindWindow(const char *className, const char *name) { return 0; }
 int SetParent(void *child, void *parent) { return 0; }
 int ShowWindow(void *window, int command) { return 0; }
+int ShowWindowAsync(void *window, int command) { return 0; }
 int SetForegroundWindow(void *window) { return 0; }

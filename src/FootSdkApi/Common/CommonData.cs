@@ -27,7 +27,10 @@ namespace FootSdkApi.Common
                     }
 
                     // If the "url" value is missing or the key can't be opened, the exception is
-                    // caught and the last url, first the default, is returned.
+                    // caught and the last url, first the default, is returned. Both keys are
+                    // closed either way.
+                    using (regzk)
+                    using (regzxkj)
                     if (regzxkj != null)
                     {
                         url = regzxkj.GetValue("url").ToString();

@@ -79,7 +79,7 @@ namespace FootSdkApi.Common
                 Log.Error("HttpService GetRest", "Thread - caught ThreadAbortException - resetting.");
                 Log.Error("Exception message: ", ex.Message + ex.StackTrace);
 
-                Console.WriteLine("Exception message GetRest: ", ex.Message + ex.StackTrace);
+                Console.WriteLine("Exception message GetRest: " + ex.Message + ex.StackTrace);
                 // Callers get either the server body or this message through the same string.
                 return ex.Message;
             }
@@ -124,7 +124,7 @@ namespace FootSdkApi.Common
             {
                 Log.Error("HttpService PostRest", "Thread - caught ThreadAbortException - resetting.");
                 Log.Error("Exception message: ", ex.Message);
-                Console.WriteLine("Exception message PostRest: ", ex.Message + ex.StackTrace);
+                Console.WriteLine("Exception message PostRest: " + ex.Message + ex.StackTrace);
                 return ex.Message;
 
             }
@@ -170,7 +170,7 @@ namespace FootSdkApi.Common
                 Log.Error("HttpService BatchGetRest", "Thread - caught ThreadAbortException - resetting.");
                 Log.Error("Exception message: ", ex.Message + ex.StackTrace);
 
-                Console.WriteLine("Exception message BatchGetRest: ", ex.Message + ex.StackTrace);
+                Console.WriteLine("Exception message BatchGetRest: " + ex.Message + ex.StackTrace);
                 return ex.Message;
             }
 
@@ -178,8 +178,8 @@ namespace FootSdkApi.Common
         //获取URL数据集   另外一种发送方式
         public static string BatchPostRest(string url, string json, string authorization = "", int Timeout = 10)
         {
-            // The json string is sent unchanged as the body under a multipart/form-data content
-            // type; no boundary is added here.
+            // The json string is sent unchanged as the body under a JSON content type, as PostRest
+            // does; only the log labels differ.
             string ret = retEmptyString;
             try
             {
@@ -188,7 +188,7 @@ namespace FootSdkApi.Common
                 watch.Start(); //开始计时
                 RestClient client = new RestClient(CommonData.Url);
                 RestRequest request = new RestRequest(url, Method.POST);
-                request.AddHeader("Content-Type", "multipart/form-data");
+                request.AddHeader("Content-Type", "application/json");
                 client.Timeout = Timeout * 1000;
                 client.ReadWriteTimeout = Timeout * 1000;
                 request.Timeout = Timeout * 1000;
@@ -196,7 +196,7 @@ namespace FootSdkApi.Common
                 request.UseDefaultCredentials = true;
                 if (!string.IsNullOrEmpty(json))
                 {
-                    request.AddParameter("multipart/form-data", json, ParameterType.RequestBody);
+                    request.AddParameter("application/json", json, ParameterType.RequestBody);
                 }
                 if (!string.IsNullOrEmpty(authorization))
                 {
@@ -214,7 +214,7 @@ namespace FootSdkApi.Common
             {
                 Log.Error("HttpService BatchPostRest", "Thread - caught ThreadAbortException - resetting.");
                 Log.Error("Exception message: ", ex.Message);
-                Console.WriteLine("Exception message BatchPostRest: ", ex.Message + ex.StackTrace);
+                Console.WriteLine("Exception message BatchPostRest: " + ex.Message + ex.StackTrace);
                 return ex.Message;
             }
         }
@@ -278,6 +278,7 @@ namespace FootSdkApi.Common
                 // reach the catch block and only the exception message is returned, not the server
                 // body.
                 HttpWebResponse response = (HttpWebResponse)request.GetResponse();
+                using (response)
                 using (StreamReader sr = new StreamReader(response.GetResponseStream()))
                 {
                     retString = sr.ReadToEnd();
@@ -296,7 +297,7 @@ namespace FootSdkApi.Common
             {
                 Log.Error("HttpService BatchPostRestArr", "Thread - caught ThreadAbortException - resetting.");
                 Log.Error("Exception message: ", ex.Message);
-                Console.WriteLine("Exception message BatchPostRestArr: ", ex.Message + ex.StackTrace);
+                Console.WriteLine("Exception message BatchPostRestArr: " + ex.Message + ex.StackTrace);
                 return ex.Message;
 
             }
@@ -323,7 +324,7 @@ namespace FootSdkApi.Common
                 // No leading CRLF here, since this is the first thing in the body.
                 byte[] beginBoundary = Encoding.ASCII.GetBytes("--" + boundary + "\r\n");
                 FileStream fileStream = new FileStream(filePath, FileMode.Open, FileAccess.Read);
-                byte[] endBoundary = Encoding.ASCII.GetBytes("--" + boundary + "--\r\n");
+                byte[] endBoundary = Encoding.ASCII.GetBytes("\r\n--" + boundary + "--\r\n");
                 webRequest2.Method = "POST";
                 webRequest2.Timeout = TimeOut * 1000;
                 webRequest2.ContentType = "multipart/form-data; boundary=" + boundary;
@@ -345,10 +346,11 @@ namespace FootSdkApi.Common
                 {
                     memStream.Write(buffer, 0, bytesRead);
                 }
-                // Each text field starts with CRLF, which also ends the file bytes written above,
-                // and ends with its own CRLF, so endBoundary needs no leading CRLF.
+                fileStream.Close();
+                // Each text field starts with CRLF, which ends the file bytes or the field before
+                // it; endBoundary starts with one too, so it also closes a body without fields.
                 stringKeyHeader = "\r\n--" + boundary +
-                                           "\r\nContent-Disposition: form-data; name=\"{0}\"\r\n\r\n{1}\r\n";
+                                           "\r\nContent-Disposition: form-data; name=\"{0}\"\r\n\r\n{1}";
 
                 foreach (byte[] formitembytes in from string key in stringDict.Keys
                                                  select string.Format(stringKeyHeader, key, stringDict[key]) into formitem
@@ -379,7 +381,6 @@ namespace FootSdkApi.Common
                 {
                     responseStr = httpStreamReader.ReadToEnd();
                 }
-                fileStream.Close();
                 httpWebResponse2.Close();
                 webRequest2.Abort();
 
@@ -395,7 +396,7 @@ namespace FootSdkApi.Common
                 Log.Error("HttpService HttpPostData", "Thread - caught ThreadAbortException - resetting.");
                 Log.Error("Exception message: ", ex.Message + ex.StackTrace);
 
-                Console.WriteLine("Exception message HttpPostData: ", ex.Message + ex.StackTrace);
+                Console.WriteLine("Exception message HttpPostData: " + ex.Message + ex.StackTrace);
                 return ex.Message;
             }
         }
@@ -439,7 +440,8 @@ namespace FootSdkApi.Common
                     }
                     string headerTemplate = "Content-Disposition:form-data;name=\"{0}\";filename=\"{1}\"\r\n" + "Content-Type:\"application/x-bmp\"\r\n\r\n";
                     byte[] buffer;
-                    // 6291456 is 6 × 1024 × 1024 bytes; one buffer serves every file in the loop.
+                    // 6291456 is 6 × 1024 × 1024 bytes; one buffer serves every file in the loop, and
+                    // a larger file is sent through it in several reads.
                     buffer = new byte[6291456]; // 修改传输大小
                     // json["file"] must be an array whose items carry name, filename and path. A
                     // missing entry throws, and the message is returned.
@@ -451,9 +453,12 @@ namespace FootSdkApi.Common
                         stream.Write(headerbytes, 0, headerbytes.Length);
                         using (FileStream fileStream = new FileStream(item["path"].ToString(), FileMode.Open, FileAccess.Read))
                         {
-                            int bytesRead = fileStream.Read(buffer, 0, buffer.Length);
-                            stream.Write(buffer, 0, bytesRead);
-                            Log.Debug("file len:" + bytesRead + " send path:  " + item["path"].ToString(), "");
+                            int bytesRead;
+                            while ((bytesRead = fileStream.Read(buffer, 0, buffer.Length)) > 0)
+                            {
+                                stream.Write(buffer, 0, bytesRead);
+                            }
+                            Log.Debug("file len:" + fileStream.Length + " send path:  " + item["path"].ToString(), "");
                         }
                     }
                     stream.Write(endbytes, 0, endbytes.Length);
@@ -479,7 +484,7 @@ namespace FootSdkApi.Common
                 Log.Error("HttpService HttpUploadFile localFile", "Thread - caught ThreadAbortException - resetting.");
                 Log.Error("Exception message: ", ex.Message + ex.StackTrace);
 
-                Console.WriteLine("Exception message HttpUploadFile localFile: ", ex.Message + ex.StackTrace);
+                Console.WriteLine("Exception message HttpUploadFile localFile: " + ex.Message + ex.StackTrace);
                 return ex.Message;
             }
         }
@@ -503,7 +508,7 @@ namespace FootSdkApi.Common
                 byte[] boundarybytes = System.Text.Encoding.ASCII.GetBytes("\r\n--" + boundary + "\r\n");
                 byte[] endbytes = System.Text.Encoding.ASCII.GetBytes("\r\n--" + boundary + "--\r\n");
                 HttpWebRequest request = (HttpWebRequest)WebRequest.Create(CommonData.Url + url);
-                request.ContentType = "application/json";
+                request.ContentType = "multipart/form-data; boundary=" + boundary;
                 request.Method = "POST";
                 request.Timeout = TimeOut * 1000;
                 request.KeepAlive = true;
@@ -533,8 +538,11 @@ namespace FootSdkApi.Common
                         stream.Write(headerbytes, 0, headerbytes.Length);
                         using (FileStream fileStream = new FileStream(files[i], FileMode.Open, FileAccess.Read))
                         {
-                            int bytesRead = fileStream.Read(buffer, 0, buffer.Length);
-                            stream.Write(buffer, 0, bytesRead);
+                            int bytesRead;
+                            while ((bytesRead = fileStream.Read(buffer, 0, buffer.Length)) > 0)
+                            {
+                                stream.Write(buffer, 0, bytesRead);
+                            }
                         }
                     }
                     stream.Write(endbytes, 0, endbytes.Length);
@@ -558,7 +566,7 @@ namespace FootSdkApi.Common
             {
                 Log.Error("HttpService HttpUploadFile 2", "Thread - caught ThreadAbortException - resetting.");
                 Log.Error("Exception message: ", ex.Message + ex.StackTrace);
-                Console.WriteLine("Exception message HttpUploadFile 2: ", ex.Message + ex.StackTrace);
+                Console.WriteLine("Exception message HttpUploadFile 2: " + ex.Message + ex.StackTrace);
                 return ex.Message;
             }
         }
@@ -621,10 +629,12 @@ namespace FootSdkApi.Common
                     MemoryStream.Write(HttpFileHeadBinary, 0, HttpFileHeadBinary.Length);
                     int offset;
                     byte[] bytes = new byte[1024];
-                    FileStream localStream = new FileStream(file, FileMode.Open, FileAccess.Read);
-                    while ((offset = localStream.Read(bytes, 0, bytes.Length)) != 0)
+                    using (FileStream localStream = new FileStream(file, FileMode.Open, FileAccess.Read))
                     {
-                        MemoryStream.Write(bytes, 0, offset);
+                        while ((offset = localStream.Read(bytes, 0, bytes.Length)) != 0)
+                        {
+                            MemoryStream.Write(bytes, 0, offset);
+                        }
                     }
                     i++;
                 }
@@ -644,9 +654,12 @@ namespace FootSdkApi.Common
                 postStream.Write(tempBuffer, 0, tempBuffer.Length);
                 postStream.Close();
 
-                HttpWebResponse httpWebResponse = httpWebRequest.GetResponse() as HttpWebResponse;
-                StreamReader httpStreamReader = new StreamReader(httpWebResponse.GetResponseStream(), Encoding.UTF8);
-                string retString = httpStreamReader.ReadToEnd();
+                string retString;
+                using (HttpWebResponse httpWebResponse = httpWebRequest.GetResponse() as HttpWebResponse)
+                using (StreamReader httpStreamReader = new StreamReader(httpWebResponse.GetResponseStream(), Encoding.UTF8))
+                {
+                    retString = httpStreamReader.ReadToEnd();
+                }
                 watch.Stop(); //停止计时
 
                 string printString = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss.fff");
@@ -660,7 +673,7 @@ namespace FootSdkApi.Common
                 Log.Error("HttpService uploadFiles 3", "Thread - caught ThreadAbortException - resetting.");
                 Log.Error("Exception message: ", ex.Message + ex.StackTrace);
 
-                Console.WriteLine("Exception message uploadFiles 3: ", ex.Message + ex.StackTrace);
+                Console.WriteLine("Exception message uploadFiles 3: " + ex.Message + ex.StackTrace);
                 return ex.Message;
             }
         }
@@ -702,7 +715,7 @@ namespace FootSdkApi.Common
                 Log.Error("HttpService PutRest", "Thread - caught ThreadAbortException - resetting.");
                 Log.Error("Exception message: ", ex.Message + ex.StackTrace);
 
-                Console.WriteLine("Exception message PutRest: ", ex.Message + ex.StackTrace);
+                Console.WriteLine("Exception message PutRest: " + ex.Message + ex.StackTrace);
                 return new OpResult(OpResultCode.Error, ex.Message);
             }
         }

@@ -183,8 +183,8 @@ namespace Foot_cmd.FootForm
                 int.TryParse(textBox_userShoeSize.Text, out formSearchInt);
                 footAllDto.user.shoeSize = formSearchInt.ToString();
 
-                //年龄
-                footAllDto.age = new DateTime(DateTime.Now.Ticks - CommonData.FromUnixTime(footAllDto.user.dateOfBirth * 1000).Ticks).Year;
+                //年龄: the span's DateTime starts at year 1, so the whole years lived are one less
+                footAllDto.age = new DateTime(DateTime.Now.Ticks - CommonData.FromUnixTime(footAllDto.user.dateOfBirth * 1000).Ticks).Year - 1;
 
                 return true;
             }

@@ -23,9 +23,12 @@ namespace Foot_cmd.FootForm
                  : baseKey.OpenSubKey(keyPath);
         }
         /// <summary>
-        /// Throws when the subkey is missing.
+        /// Throws when the subkey is missing. The subkey is closed once its value is read.
         /// </summary>
-        public static object GetRegistryValue(string keyPath, string keyName) =>
-            GetRegistryKey(keyPath).GetValue(keyName);
+        public static object GetRegistryValue(string keyPath, string keyName)
+        {
+            using (var key = GetRegistryKey(keyPath))
+                return key.GetValue(keyName);
+        }
     }
 }

@@ -37,7 +37,8 @@ namespace NordevikSdk.Common
             catch (Exception ex)
             {
             }
-            file_path = path + "//" + DateTime.Now.ToString("yyyyMM//ddHHmmss");
+            // The slashes are quoted: unquoted, "/" is the culture's date separator.
+            file_path = path + "//" + DateTime.Now.ToString("yyyyMM'//'ddHHmmss");
             if (!Directory.Exists(file_path))
             {
                 Directory.CreateDirectory(file_path);
