@@ -498,7 +498,7 @@ namespace NordeVikSdk
                             dataPdf.file.Add(new Foot_cmd.Dto.file("filePdf", "toe_report.pdf", "application/pdf", currentSelectedPathString + "/toe_report.pdf"));
                             var uploadPdf = JsonConvert.SerializeObject(dataPdf);
                             JObject jsonPdf = JObject.Parse(uploadPdf);
-                            var resultPdf = FootSdkApi.Common.HttpService.HttpUploadFile("/api/device/data/save", jsonPdf, 30);
+                            var resultPdf = FootSdkApi.Common.HttpService.HttpUploadFile("/api/device/data/save", jsonPdf, FootSdkApi.Common.CommonData.commonFileTimeOut);
                             // 返回jobjects的{code:0,msg:"成功",data:{id:2976,path:"cb314b5c-c4b7-449b-836e-2835895e7bdc"}}
                             if (!String.IsNullOrEmpty(resultPdf))
                             {
@@ -572,7 +572,7 @@ namespace NordeVikSdk
                                 dataFile.file.Add(new Foot_cmd.Dto.file("fileAsc", "scan_cloud.asc", "application/x-bmp", currentSelectedPathString.Replace("output", "") + "/scan_cloud.asc"));
                                 var uploadModeFile = JsonConvert.SerializeObject(dataFile);
                                 JObject jsonMode = JObject.Parse(uploadModeFile);
-                                var resultMode = FootSdkApi.Common.HttpService.HttpUploadFile("/api/device/data/save/file", jsonMode, 30);
+                                var resultMode = FootSdkApi.Common.HttpService.HttpUploadFile("/api/device/data/save/file", jsonMode, FootSdkApi.Common.CommonData.commonFileTimeOut);
                                 if (!String.IsNullOrEmpty(resultMode))
                                 {
                                     JObject jsonModeupload = JObject.Parse(resultMode);

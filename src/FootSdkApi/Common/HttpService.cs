@@ -33,13 +33,11 @@ namespace FootSdkApi.Common
         }
 
         //获取API数据集
-        public static string GetRest(string url, List<KeyValuePair<string, string>> paramArray, string authorization = "",int Timeout =10)
+        public static string GetRest(string url, List<KeyValuePair<string, string>> paramArray, string authorization = "",int Timeout = CommonData.commonTimeOut)
         {
             // Sends a GET to CommonData.Url plus url with paramArray as parameters and returns the
             // reply body. Any exception, including one from a null paramArray, is turned into its
             // message as the return value.
-            string ret = retEmptyString;
-
             try
             {
                 System.Diagnostics.Stopwatch watch = new System.Diagnostics.Stopwatch(); //创建一个计时器
@@ -86,11 +84,10 @@ namespace FootSdkApi.Common
 
         }
         //获取URL数据集              
-        public static string PostRest(string url, string json, string authorization = "", int Timeout = 10)
+        public static string PostRest(string url, string json, string authorization = "", int Timeout = CommonData.commonTimeOut)
         {
             // Posts json as the request body and returns the reply body, or the exception message
             // if anything throws.
-            string ret = retEmptyString;
             try
             {
                 System.Diagnostics.Stopwatch watch = new System.Diagnostics.Stopwatch(); //创建一个计时器
@@ -131,11 +128,9 @@ namespace FootSdkApi.Common
         }
 
         //获取API数据集
-        public static string BatchGetRest(string url, List<KeyValuePair<string, string>> paramArray, string authorization = "", int Timeout = 10)
+        public static string BatchGetRest(string url, List<KeyValuePair<string, string>> paramArray, string authorization = "", int Timeout = CommonData.commonTimeOut)
         {
             // Same request as GetRest; only the log labels differ.
-            string ret = retEmptyString;
-
             try
             {
                 System.Diagnostics.Stopwatch watch = new System.Diagnostics.Stopwatch(); //创建一个计时器
@@ -176,11 +171,10 @@ namespace FootSdkApi.Common
 
         }
         //获取URL数据集   另外一种发送方式
-        public static string BatchPostRest(string url, string json, string authorization = "", int Timeout = 10)
+        public static string BatchPostRest(string url, string json, string authorization = "", int Timeout = CommonData.commonTimeOut)
         {
             // The json string is sent unchanged as the body under a JSON content type, as PostRest
             // does; only the log labels differ.
-            string ret = retEmptyString;
             try
             {
                 Console.WriteLine("BatchPostRest " + url + "---" + json);
@@ -223,14 +217,14 @@ namespace FootSdkApi.Common
         /// Sends each top-level property of json as one text field of a multipart POST, writing
         /// straight into the request stream.
         /// </summary>
-        public static string BatchPostRestArr(string url, JObject json, string authorization = "", int Timeout = 10)
+        public static string BatchPostRestArr(string url, JObject json, string authorization = "", int Timeout = CommonData.commonTimeOut)
         {
             try
             {
                 System.Diagnostics.Stopwatch watch = new System.Diagnostics.Stopwatch(); //创建一个计时器
                 watch.Start(); //开始计时
 
-                string retString = "{\"ret\":\"timeOut\"}";
+                string retString = retEmptyString;
                 // The boundary is the current tick count in hex, so it changes on every call. It
                 // must not appear inside any field value, or the server splits the body there.
                 string boundary = DateTime.Now.Ticks.ToString("X");
@@ -307,11 +301,9 @@ namespace FootSdkApi.Common
         /// known length. A null stringDict or a missing file throws inside the try and comes back
         /// as the exception message.
         /// </summary>
-        public static string HttpPostData(string url, string filePath, NameValueCollection stringDict, int TimeOut = 10)
+        public static string HttpPostData(string url, string filePath, NameValueCollection stringDict, int TimeOut = CommonData.commonTimeOut)
         {
             string stringKeyHeader;
-            string ret = retEmptyString;
-
             try
             {
                 System.Diagnostics.Stopwatch watch = new System.Diagnostics.Stopwatch(); //创建一个计时器
@@ -319,15 +311,15 @@ namespace FootSdkApi.Common
 
                 String responseStr;
                 MemoryStream memStream = new MemoryStream();
-                HttpWebRequest webRequest2 = (HttpWebRequest)WebRequest.Create(CommonData.Url + url);
+                HttpWebRequest webRequest = (HttpWebRequest)WebRequest.Create(CommonData.Url + url);
                 string boundary = "---------------" + DateTime.Now.Ticks.ToString("x");
                 // No leading CRLF here, since this is the first thing in the body.
                 byte[] beginBoundary = Encoding.ASCII.GetBytes("--" + boundary + "\r\n");
                 FileStream fileStream = new FileStream(filePath, FileMode.Open, FileAccess.Read);
                 byte[] endBoundary = Encoding.ASCII.GetBytes("\r\n--" + boundary + "--\r\n");
-                webRequest2.Method = "POST";
-                webRequest2.Timeout = TimeOut * 1000;
-                webRequest2.ContentType = "multipart/form-data; boundary=" + boundary;
+                webRequest.Method = "POST";
+                webRequest.Timeout = TimeOut * 1000;
+                webRequest.ContentType = "multipart/form-data; boundary=" + boundary;
 
                 //file 部分
 
@@ -362,9 +354,9 @@ namespace FootSdkApi.Common
                 memStream.Write(endBoundary, 0, endBoundary.Length);
                 // ContentLength has to be set before GetRequestStream. Building the whole body in
                 // memory first is what makes the length known up front.
-                webRequest2.ContentLength = memStream.Length;
+                webRequest.ContentLength = memStream.Length;
 
-                Stream requestStream = webRequest2.GetRequestStream();
+                Stream requestStream = webRequest.GetRequestStream();
 
                 // After writing, the stream sits at its end; without rewinding, the Read below
                 // copies nothing.
@@ -375,14 +367,14 @@ namespace FootSdkApi.Common
                 requestStream.Write(tempBuffer, 0, tempBuffer.Length);
                 requestStream.Close();
 
-                HttpWebResponse httpWebResponse2 = (HttpWebResponse)webRequest2.GetResponse();
+                HttpWebResponse httpWebResponse = (HttpWebResponse)webRequest.GetResponse();
 
-                using (StreamReader httpStreamReader = new StreamReader(httpWebResponse2.GetResponseStream(), Encoding.GetEncoding("utf-8")))
+                using (StreamReader httpStreamReader = new StreamReader(httpWebResponse.GetResponseStream(), Encoding.GetEncoding("utf-8")))
                 {
                     responseStr = httpStreamReader.ReadToEnd();
                 }
-                httpWebResponse2.Close();
-                webRequest2.Abort();
+                httpWebResponse.Close();
+                webRequest.Abort();
 
                 watch.Stop(); //停止计时
 
@@ -404,7 +396,7 @@ namespace FootSdkApi.Common
         /// Sends the fields under json["data"] and the files listed under json["file"] as one
         /// multipart POST, streamed directly to the request.
         /// </summary>
-        public static string HttpUploadFile(string url, JObject json, int TimeOut = 30)
+        public static string HttpUploadFile(string url, JObject json, int TimeOut = CommonData.commonFileTimeOut)
         {
             try
             {
@@ -494,7 +486,7 @@ namespace FootSdkApi.Common
         /// on. The encoding argument applies to the headers and field text, while the delimiters
         /// stay ASCII.
         /// </summary>
-        public static string HttpUploadFile(string url, string[] files, Dictionary<string, string> data, Encoding encoding, int TimeOut = 30)
+        public static string HttpUploadFile(string url, string[] files, Dictionary<string, string> data, Encoding encoding, int TimeOut = CommonData.commonFileTimeOut)
         {
 
             try
@@ -574,7 +566,7 @@ namespace FootSdkApi.Common
         /// Posts every existing file in files as a multipart body built fully in memory, then
         /// returns the reply text or the exception message.
         /// </summary>
-        public static string uploadFiles(string url, string[] files, int TimeOut = 30)
+        public static string uploadFiles(string url, string[] files, int TimeOut = CommonData.commonFileTimeOut)
         {
             try
             {
@@ -682,7 +674,7 @@ namespace FootSdkApi.Common
         /// Sends json with PUT and parses the reply into an OpResult. Any exception becomes an
         /// OpResult with OpResultCode.Error and the exception message.
         /// </summary>
-        public static OpResult PutRest(string url, string json, string authorization = "", int TimeOut = 10)
+        public static OpResult PutRest(string url, string json, string authorization = "", int TimeOut = CommonData.commonTimeOut)
         {
             try
             {
