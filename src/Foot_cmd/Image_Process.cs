@@ -30,7 +30,6 @@ namespace Foot_cmd
         {
             device_cnt = deviceCount;
             _reinitializeCallback = reinitializeCallback;
-            device_cnt = deviceCount;
             m_thread_run = true;
             start_get_img = false;
             m_thread_r = new Thread(new ThreadStart(ProcessImages));
@@ -65,7 +64,7 @@ namespace Foot_cmd
         {
             int val = Cv2.CountNonZero(img);
             int cnt = img.Rows * img.Cols;
-            if (((double)val / (double)cnt) > (double)0.02)
+            if ((double)val / cnt > 0.02)
                 return true;
 
             return false;

@@ -43,10 +43,7 @@ namespace Foot_cmd
         {
             openDevice();
             VideoCapture videoCapture = new VideoCapture(0);
-            // For example, at 30 fps this gives 1000 / 30 = 33.33, rounded to 33 ms per frame.
-            double milliseconds = Math.Round(1000 / videoCapture.Fps);
             Mat mat = new Mat();
-            int index = 0;
             bool IsPlay = true;
             Window window = new Window("Merge_Mesh_Cloud2");
             window.Resize(520, 335);
@@ -59,7 +56,6 @@ namespace Foot_cmd
                     // Pumps window messages so the form stays responsive while this loop holds the
                     // UI thread.
                     Application.DoEvents();
-                    index++;
                     if (!videoCapture.Read(mat))
                     {
                         videoCapture.Release();
@@ -186,7 +182,6 @@ namespace Foot_cmd
                     return;
                 }
                 Process p = new Process();
-                var currentDirectory = @exePath.Replace("footscan.exe", "");
                 // The working directory is the application folder, not the footscan_export folder.
                 p.StartInfo.WorkingDirectory = AppDomain.CurrentDomain.BaseDirectory;
                 p.StartInfo.FileName = exePath;
