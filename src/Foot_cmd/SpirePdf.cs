@@ -60,7 +60,6 @@ namespace Foot_cmd
 
                 PdfDocument pdf = new PdfDocument();
                 pdf.LoadFromFile(PdfPath);
-                PdfFormWidget pdfForm = (PdfFormWidget)pdf.Form;
                 PdfPageBase page1 = pdf.Pages[0];
 
                 // This relative path resolves against the process's current working directory, not
@@ -112,7 +111,6 @@ namespace Foot_cmd
 
                 PdfDocument pdf = new PdfDocument();
                 pdf.LoadFromFile(PdfPath);
-                PdfFormWidget pdfForm = (PdfFormWidget)pdf.Form;
                 PdfPageBase page1 = pdf.Pages[0];
 
                 float x = 50, y = 65 + 26;
@@ -240,7 +238,6 @@ namespace Foot_cmd
 
                 pdf = new PdfDocument();
                 pdf.LoadFromFile(readPdfPath);
-                PdfFormWidget pdfForm = (PdfFormWidget)pdf.Form;
                 PdfPageBase page1 = pdf.Pages[0];
                 // The template must have at least two pages. With fewer, this throws, and nothing
                 // is saved.
@@ -454,14 +451,14 @@ namespace Foot_cmd
 
                 LRInfo toeInfo = new LRInfo();
                 toeInfo.left_val = json.measurement.left.bunion_index;
-                toeInfo.left_color = GetToeSet((int)json.measurement.left.bunion_type, lan, out toeInfo.left_str);
+                toeInfo.left_color = GetToeSet(json.measurement.left.bunion_type, lan, out toeInfo.left_str);
                 toeInfo.right_val = json.measurement.right.bunion_index;
-                toeInfo.right_color = GetToeSet((int)json.measurement.right.bunion_type, lan, out toeInfo.right_str);
+                toeInfo.right_color = GetToeSet(json.measurement.right.bunion_type, lan, out toeInfo.right_str);
                 // An empty desc makes DrawLeftRightInfo skip the description box for this panel.
                 toeInfo.desc = "";
                 // -1 means no data. Every other value, including codes above 4, gets the
                 // bunion-present text from the default branch.
-                switch ((int)json.measurement.left.bunion_type)
+                switch (json.measurement.left.bunion_type)
                 {
                     case 0:
                         toeInfo.define = lan["str295"];
@@ -489,12 +486,12 @@ namespace Foot_cmd
 
                 LRInfo heelInfo = new LRInfo();
                 heelInfo.left_val = json.measurement.left.pronation_index;
-                heelInfo.left_color = GetHeelSet((int)json.measurement.left.pronation_type, lan, out heelInfo.left_str);
+                heelInfo.left_color = GetHeelSet(json.measurement.left.pronation_type, lan, out heelInfo.left_str);
                 heelInfo.right_val = json.measurement.right.pronation_index;
-                heelInfo.right_color = GetHeelSet((int)json.measurement.right.pronation_type, lan, out heelInfo.right_str);
+                heelInfo.right_color = GetHeelSet(json.measurement.right.pronation_type, lan, out heelInfo.right_str);
                 // Only the heel panel fills desc. Types 1/3 and 2/4 share their define, effect and
                 // suggest text and differ only in desc.
-                switch ((int)json.measurement.left.pronation_type)
+                switch (json.measurement.left.pronation_type)
                 {
                     case 0:
                         heelInfo.desc = lan["str329"];
@@ -546,12 +543,12 @@ namespace Foot_cmd
                 LRInfo archInfo = new LRInfo();
 
                 archInfo.left_val = json.measurement.right.arch_index;
-                archInfo.left_color = GetArchSet((int)json.measurement.right.arch_type, lan, out archInfo.left_str);
+                archInfo.left_color = GetArchSet(json.measurement.right.arch_type, lan, out archInfo.left_str);
                 archInfo.right_val = json.measurement.left.arch_index;
-                archInfo.right_color = GetArchSet((int)json.measurement.left.arch_type, lan, out archInfo.right_str);
+                archInfo.right_color = GetArchSet(json.measurement.left.arch_type, lan, out archInfo.right_str);
                 archInfo.desc = "";
                 // Arch types 1 and 3 share one set of texts, and 2 and 4 share another.
-                switch ((int)json.measurement.left.arch_type)
+                switch (json.measurement.left.arch_type)
                 {
                     case 0:
                         archInfo.define = lan["str293"];
@@ -588,10 +585,10 @@ namespace Foot_cmd
                 // The summary sentence goes at y = 472 + 203 = 675, below the 163-point-tall
                 // panels.
                 y += 203;
-                int left_arch = (int)json.measurement.left.arch_type;
-                int right_arch = (int)json.measurement.right.arch_type;
-                int left_pronation = (int)json.measurement.left.pronation_type;
-                int right_pronation = (int)json.measurement.right.pronation_type;
+                int left_arch = json.measurement.left.arch_type;
+                int right_arch = json.measurement.right.arch_type;
+                int left_pronation = json.measurement.left.pronation_type;
+                int right_pronation = json.measurement.right.pronation_type;
 
                 string str = "";
                 // The arch sentence comes from the left foot unless it is type 0. In that case
@@ -719,23 +716,13 @@ namespace Foot_cmd
 
                 pdf = new PdfDocument();
                 pdf.LoadFromFile(readPdfPath);
-                PdfFormWidget pdfForm = (PdfFormWidget)pdf.Form;
                 PdfPageBase page1 = pdf.Pages[0];
                 // The template must have at least two pages. With fewer, this throws, and nothing
                 // is saved.
                 PdfPageBase page2 = pdf.Pages[1];
 
 
-                PdfSolidBrush brush = new PdfSolidBrush(new PdfRGBColor(Color.Brown)); //画笔用于画字体颜色
-                PdfSolidBrush brushBlack = new PdfSolidBrush(new PdfRGBColor(Color.Black));
-                PdfPen redPen = new PdfPen(new PdfRGBColor(Color.Blue));
-                // This local font hides the static one, with the same size. All measurement values
-                // in this layout use it rather than the smaller fontS.
-                PdfTrueTypeFont font = new PdfTrueTypeFont(new Font("微软雅黑", 7.5f, FontStyle.Regular), true);//创建字体格式
-
-                Color fontColorGray = Color.DimGray;//创建字体格式
-                Color fontColorBlue = ColorTranslator.FromHtml("#1A9BF7");//创建字体格式
-
+                // All measurement values in this layout use font rather than the smaller fontS.
 
                 //print basic information
                 float x = 50, y = 65 + 26;
@@ -854,13 +841,13 @@ namespace Foot_cmd
 
                 LRInfo toeInfo = new LRInfo();
                 toeInfo.left_val = json.measurement.left.bunion_index;
-                toeInfo.left_color = GetToeSet((int)json.measurement.left.bunion_type, lan, out toeInfo.left_str);
+                toeInfo.left_color = GetToeSet(json.measurement.left.bunion_type, lan, out toeInfo.left_str);
                 toeInfo.right_val = json.measurement.right.bunion_index;
-                toeInfo.right_color = GetToeSet((int)json.measurement.right.bunion_type, lan, out toeInfo.right_str);
+                toeInfo.right_color = GetToeSet(json.measurement.right.bunion_type, lan, out toeInfo.right_str);
                 toeInfo.desc = "";
                 // -1 means no data. Every other value, including codes above 4, gets the
                 // bunion-present text from the default branch.
-                switch ((int)json.measurement.left.bunion_type)
+                switch (json.measurement.left.bunion_type)
                 {
                     case 0:
                         toeInfo.define = lan["str295"];
@@ -888,12 +875,12 @@ namespace Foot_cmd
 
                 LRInfo heelInfo = new LRInfo();
                 heelInfo.left_val = json.measurement.left.pronation_index;
-                heelInfo.left_color = GetHeelSet((int)json.measurement.left.pronation_type, lan, out heelInfo.left_str);
+                heelInfo.left_color = GetHeelSet(json.measurement.left.pronation_type, lan, out heelInfo.left_str);
                 heelInfo.right_val = json.measurement.right.pronation_index;
-                heelInfo.right_color = GetHeelSet((int)json.measurement.right.pronation_type, lan, out heelInfo.right_str);
+                heelInfo.right_color = GetHeelSet(json.measurement.right.pronation_type, lan, out heelInfo.right_str);
                 // Only the heel panel fills desc. Types 1/3 and 2/4 share their define, effect and
                 // suggest text and differ only in desc.
-                switch ((int)json.measurement.left.pronation_type)
+                switch (json.measurement.left.pronation_type)
                 {
                     case 0:
                         heelInfo.desc = lan["str329"];
@@ -945,16 +932,16 @@ namespace Foot_cmd
                 LRInfo archInfo = new LRInfo();
 
                 archInfo.left_val = json.measurement.right.arch_index;
-                archInfo.left_color = GetArchSet((int)json.measurement.right.arch_type, lan, out archInfo.left_str);
+                archInfo.left_color = GetArchSet(json.measurement.right.arch_type, lan, out archInfo.left_str);
 
                 Console.WriteLine("archInfo.left_str :" + archInfo.left_str);
                 archInfo.right_val = json.measurement.left.arch_index;
-                archInfo.right_color = GetArchSet((int)json.measurement.left.arch_type, lan, out archInfo.right_str);
+                archInfo.right_color = GetArchSet(json.measurement.left.arch_type, lan, out archInfo.right_str);
                 Console.WriteLine("archInfo.right_str :" + archInfo.right_str);
 
                 archInfo.desc = "";
                 // Arch types 1 and 3 share one set of texts, and 2 and 4 share another.
-                switch ((int)json.measurement.left.arch_type)
+                switch (json.measurement.left.arch_type)
                 {
                     case 0:
                         archInfo.define = lan["str293"];
@@ -989,10 +976,10 @@ namespace Foot_cmd
 
 
                 y += 203;
-                int left_arch = (int)json.measurement.left.arch_type;
-                int right_arch = (int)json.measurement.right.arch_type;
-                int left_pronation = (int)json.measurement.left.pronation_type;
-                int right_pronation = (int)json.measurement.right.pronation_type;
+                int left_arch = json.measurement.left.arch_type;
+                int right_arch = json.measurement.right.arch_type;
+                int left_pronation = json.measurement.left.pronation_type;
+                int right_pronation = json.measurement.right.pronation_type;
 
                 string str = "";
                 // The arch sentence comes from the left foot unless it is type 0. In that case
@@ -1130,17 +1117,16 @@ namespace Foot_cmd
         /// <summary>
         /// 拇外翻（Bunion）测试
         /// </summary>
-        /// <param name="color"></param>
+        /// <param name="type"></param>
         /// <param name="str"></param>
         /// <returns></returns>
-        public static Color GetToeSet(int color, Dictionary<String, String> lan, out string str)
+        public static Color GetToeSet(int type, Dictionary<String, String> lan, out string str)
         {
             //颜色设置
-            switch (color)
+            switch (type)
             {
-                // The parameter is the type code, not a colour. Every branch returns DimGray and
-                // differs only in the label written to str. A code outside 0-4 gives the no-data
-                // text.
+                // Every branch returns DimGray and differs only in the label written to str. A code
+                // outside 0-4 gives the no-data text.
                 case 0:
                     //normal
                     str = lan["str275"];
@@ -1170,13 +1156,13 @@ namespace Foot_cmd
         /// <summary>
         /// 足跟倾斜（Pronation）测试
         /// </summary>
-        /// <param name="color"></param>
+        /// <param name="type"></param>
         /// <param name="str"></param>
         /// <returns></returns>
-        public static Color GetHeelSet(int color, Dictionary<String, String> lan, out string str)
+        public static Color GetHeelSet(int type, Dictionary<String, String> lan, out string str)
         {
             //颜色设置
-            switch (color)
+            switch (type)
             {
                 // Codes 1 and 2 share the first label and 3 and 4 share the second. They differ
                 // only in the bracketed suffix.
@@ -1210,13 +1196,13 @@ namespace Foot_cmd
         /// <summary>
         /// 足弓分析（Arch）测试
         /// </summary>
-        /// <param name="color"></param>
+        /// <param name="type"></param>
         /// <param name="str"></param>
         /// <returns></returns>
-        public static Color GetArchSet(int color, Dictionary<String, String> lan, out string str)
+        public static Color GetArchSet(int type, Dictionary<String, String> lan, out string str)
         {
             //颜色设置
-            switch (color)
+            switch (type)
             {
                 // Codes 1 and 3 share one prefix and 2 and 4 share another. The bracketed suffix
                 // separates 1/2 from 3/4.
