@@ -156,11 +156,11 @@ namespace NordeVikSdk
             sfd.Filter = "图片文件|*.jpg;*.png;*.jpeg;*.bmp";
             if (sfd.ShowDialog() == DialogResult.OK)
             {
-                string fileName = sfd.FileName.ToString();
+                string fileName = sfd.FileName;
                 // This takes the text after the last dot, so "QRCode.png" gives "png". With no
                 // dot, LastIndexOf returns -1 and the whole name is taken. Matching is
                 // case-sensitive, so "PNG" keeps the Jpeg default.
-                string imageType = fileName.Substring(fileName.LastIndexOf(".") + 1).ToString();
+                string imageType = fileName.Substring(fileName.LastIndexOf(".") + 1);
                 if (imageType != "")
                 {
                     System.Drawing.Imaging.ImageFormat format = System.Drawing.Imaging.ImageFormat.Jpeg;
@@ -524,7 +524,7 @@ namespace NordeVikSdk
                                         {
                                             Application.OpenForms
                                             .OfType<Form2>()
-                                            .FirstOrDefault(form => form is Form2)
+                                            .FirstOrDefault()
                                             ?.pdfViewer1.LoadFromFile(currentSelectedPathString + "/toe_report.pdf");
                                         }
                                     }));

@@ -8,7 +8,7 @@ namespace Foot_cmd.Common
     {
         public static XmlHelper Instance
         {
-            get { return _jsonHelper; }
+            get { return _instance; }
         }
         string xmlPath = "SaveXml.xml";
         /// <summary>
@@ -115,6 +115,6 @@ namespace Foot_cmd.Common
                 Directory.CreateDirectory(xmlPath);
             return xmlPath + "/" + path;
         }
-        private static XmlHelper _jsonHelper = new XmlHelper();
+        private static XmlHelper _instance = new XmlHelper();
     }
 }

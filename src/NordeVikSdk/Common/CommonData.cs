@@ -54,9 +54,7 @@ namespace NordevikSdk.Common
         public static void WiteLogWay(string path, string valedata)//日志记录
         {
             StreamWriter EXEInfo = File.CreateText(path);
-            string TempAll = "";
-            TempAll = valedata;
-            EXEInfo.Write(TempAll);
+            EXEInfo.Write(valedata);
             EXEInfo.Close();
         }
 
