@@ -64,9 +64,9 @@ namespace Foot_cmd.Common
                 XmlDocument xmlDoc = new XmlDocument();
                 XmlElement element = xmlDoc.CreateElement("Message");
                 xmlDoc.AppendChild(element);
-                foreach (TypeXml num2 in Enum.GetValues(typeof(TypeXml)))
+                foreach (TypeXml typeXml in Enum.GetValues(typeof(TypeXml)))
                 {
-                    string str = num2.ToString();
+                    string str = typeXml.ToString();
                     XmlElement item = xmlDoc.CreateElement(str);
                     item.InnerText = "";
                     element.AppendChild(item);

@@ -249,13 +249,13 @@ namespace Foot_cmd.FootForm
                     }
                     else
                     {
-                        foreach (Control item2 in item.Controls)
+                        foreach (Control childControl in item.Controls)
                         {
                             try
                             {
-                                if (item2 is Label || item2 is Button || item2 is TextBox || item2 is RadioButton)
+                                if (childControl is Label || childControl is Button || childControl is TextBox || childControl is RadioButton)
                                 {
-                                    item2.Text = Form2.language[item2.Name];
+                                    childControl.Text = Form2.language[childControl.Name];
                                 }
                             }
                             catch (Exception ex)
